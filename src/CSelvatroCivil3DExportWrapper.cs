@@ -605,12 +605,56 @@ namespace PellaNex
 		public static long Alignment_Create(Int32 hSession, string name, string layer_name)
 		{
 			long hALIGN = 0;
+
+			try
+			{
+				AcadApplication app = Services.GetAcadInstance();
+				if (app != null) 
+				{
+					app.Visible = true;
+
+					Object comObject = app.GetInterfaceObject(ProgID);
+					if (comObject != null) 
+					{
+						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
+
+						hALIGN = transactions.Alignment_Create(hSession, name, layer_name);
+					}
+				}
+			}
+			catch (Exception exception)
+			{
+				Trace.Message("Alignment_Create failed: " + exception.Message + "; name = " + name);
+			}
+
 			return hALIGN;
 		}
 
 		public static long Corridor_Create(Int32 hSession, string name, string layer_name)
 		{
 			long hALIGN = 0;
+
+			try
+			{
+				AcadApplication app = Services.GetAcadInstance();
+				if (app != null) 
+				{
+					app.Visible = true;
+
+					Object comObject = app.GetInterfaceObject(ProgID);
+					if (comObject != null) 
+					{
+						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
+
+						hALIGN = transactions.Corridor_Create(hSession, name, layer_name);
+					}
+				}
+			}
+			catch (Exception exception)
+			{
+				Trace.Message("Corridor_Create failed: " + exception.Message + "; name = " + name);
+			}
+
 			return hALIGN;
 		}
 
