@@ -50,17 +50,19 @@ namespace SelvatroToCivil3DPlugin2015
 			Console.WriteLine(kind + " " + id + ": " + key + "=" + value);
 		}
 
+		static DrawingObject Named(string kind, string name)
+		{
+			return Drawing.Values.FirstOrDefault(d => d.Kind == kind && (string)d["name"] == name);
+		}
+
 		static long Find(string kind, string name)
 		{
-			DrawingObject o = Drawing.Values.FirstOrDefault(d => d.Kind == kind && (string)d["name"] == name);
-			if (o == null)
-				throw new InvalidOperationException(kind + " " + name + " is not defined");
-			return o.Handle;
+			return (Named(kind, name) ?? throw new InvalidOperationException(kind + " " + name + " is not defined")).Handle;
 		}
 
 		static void Define(string kind, string name)
 		{
-			if (!Drawing.Values.Any(d => d.Kind == kind && (string)d["name"] == name))
+			if (Named(kind, name) == null)
 				Add(kind, new { name });
 		}
 
