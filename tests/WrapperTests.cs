@@ -1,4 +1,3 @@
-using PellaNex;
 using SelvatroToCivil3DPlugin2015;
 using System;
 using System.Diagnostics;
