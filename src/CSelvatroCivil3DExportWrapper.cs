@@ -1062,7 +1062,7 @@ namespace PellaNex
 
 		public static Int32 Utility_GetByLayerFlag32()
 		{
-			return (int)WrapperMethodCall("Utility_GetByLayerFlag32", new object[] { });
+			return (int)(WrapperMethodCall("Utility_GetByLayerFlag32", new object[] { }) ?? 0);
 		}
 
 		public static Int32 Utility_GetByCodeFlag32()
@@ -1090,7 +1090,7 @@ namespace PellaNex
 
 		public static Int32 Utility_GetByMask32()
 		{
-			return (int)WrapperMethodCall("Utility_GetByMask32", new object[] { });
+			return (int)(WrapperMethodCall("Utility_GetByMask32", new object[] { }) ?? 0);
 		}
 
 		public static object WrapperMethodCall(string method_name, object[] args)

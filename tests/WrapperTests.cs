@@ -1,3 +1,4 @@
+using Autodesk.AutoCAD.Interop;
 using SelvatroToCivil3DPlugin2015;
 using System;
 using System.Diagnostics;
@@ -202,6 +203,20 @@ public class WrapperTests : IDisposable
 		Assert.Equal(Plugin.ByLayerFlag, W.Utility_GetByLayerFlag32());
 		Assert.Equal(Plugin.ByCodeFlag, W.Utility_GetByCodeFlag32());
 		Assert.Equal(Plugin.ColorMask, W.Utility_GetByMask32());
+		// An AutoCAD without the plug-in: a domain that holds the wrapper and AutoCAD's interop, but not the plug-in.
+		string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+		foreach (Type type in new[] { typeof(W), typeof(AcadApplication), typeof(WrapperTests) })
+			File.Copy(type.Assembly.Location, Path.Combine(folder, Path.GetFileName(type.Assembly.Location)));
+		AppDomain domain = AppDomain.CreateDomain("WithoutPlugin", null, new AppDomainSetup { ApplicationBase = folder });
+		domain.DoCallBack(ColorFlagsWithoutThePlugin);
+		Assert.Equal(new[] { 0, 0, 0 }, domain.GetData("flags"));
+		AppDomain.Unload(domain);
+		Directory.Delete(folder, true);
+	}
+
+	static void ColorFlagsWithoutThePlugin()
+	{
+		AppDomain.CurrentDomain.SetData("flags", new[] { W.Utility_GetByLayerFlag32(), W.Utility_GetByCodeFlag32(), W.Utility_GetByMask32() });
 	}
 
 	[Fact]
