@@ -306,7 +306,7 @@ namespace PellaNex
 
 		public static long Arc_Create(int hSession, string name, string layer_name, string code_name, double n, double e, double h, double radius, double startAngle, double endAngle)
 		{
-			long hPolyline = 0;
+			long hArc = 0;
 
 			try
 			{
@@ -318,7 +318,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hPolyline = transactions.Arc_Create(hSession, name, layer_name, code_name, n, e, h, radius, startAngle, endAngle);
+						hArc = transactions.Arc_Create(hSession, name, layer_name, code_name, n, e, h, radius, startAngle, endAngle);
 					}
 				}
 			}
@@ -327,11 +327,11 @@ namespace PellaNex
 				Trace.Message("Arc_Create failed: " + exception.Message + "; name = " + name + "; layer_name = " + layer_name);
 			}
 
-			return hPolyline;
+			return hArc;
 		}
 		public static long Arc_Create(int hSession, string name, string layer_name, string code_name, double n, double e, double h, double radius, double startAngle, double endAngle, int color, int style, int width)
 		{
-			long hPolyline = 0;
+			long hArc = 0;
 
 			try
 			{
@@ -343,7 +343,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hPolyline = transactions.Arc_Create(hSession, name, layer_name, code_name, n, e, h, radius, startAngle, endAngle, color, style, width);
+						hArc = transactions.Arc_Create(hSession, name, layer_name, code_name, n, e, h, radius, startAngle, endAngle, color, style, width);
 					}
 				}
 			}
@@ -352,12 +352,12 @@ namespace PellaNex
 				Trace.Message("Arc_Create failed: " + exception.Message + "; name = " + name + "; layer_name = " + layer_name);
 			}
 
-			return hPolyline;
+			return hArc;
 		}
 
 		public static long Circle_Create(int hSession, string name, string layer_name, string code_name, double n, double e, double h, double radius)
 		{
-			long hPolyline = 0;
+			long hCircle = 0;
 
 			try
 			{
@@ -369,7 +369,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hPolyline = transactions.Circle_Create(hSession, name, layer_name, code_name, n, e, h, radius);
+						hCircle = transactions.Circle_Create(hSession, name, layer_name, code_name, n, e, h, radius);
 					}
 				}
 			}
@@ -378,11 +378,11 @@ namespace PellaNex
 				Trace.Message("Circle_Create failed: " + exception.Message + "; name = " + name + "; layer_name = " + layer_name);
 			}
 
-			return hPolyline;
+			return hCircle;
 		}
 		public static long Circle_Create(int hSession, string name, string layer_name, string code_name, double n, double e, double h, double radius, int color, int style, int width)
 		{
-			long hPolyline = 0;
+			long hCircle = 0;
 
 			try
 			{
@@ -394,7 +394,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hPolyline = transactions.Circle_Create(hSession, name, layer_name, code_name, n, e, h, radius, color, style, width);
+						hCircle = transactions.Circle_Create(hSession, name, layer_name, code_name, n, e, h, radius, color, style, width);
 					}
 				}
 			}
@@ -403,12 +403,12 @@ namespace PellaNex
 				Trace.Message("Circle_Create failed: " + exception.Message + "; name = " + name + "; layer_name = " + layer_name);
 			}
 
-			return hPolyline;
+			return hCircle;
 		}
 
 		public static long Layer_Create(int hSession, string name)
 		{
-			long hSurface = 0;
+			long hLayer = 0;
 
 			try
 			{
@@ -422,7 +422,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hSurface = transactions.Layer_Create(hSession, name);
+						hLayer = transactions.Layer_Create(hSession, name);
 					}
 				}
 			}
@@ -430,7 +430,7 @@ namespace PellaNex
 			{
 			}
 
-			return hSurface;
+			return hLayer;
 		}
 		public static long Layer_Create(int hSession, string name,
 						 int color,
@@ -440,7 +440,7 @@ namespace PellaNex
 						 int area_fill_style,
 						 int area_transparency)
 		{
-			long hSurface = 0;
+			long hLayer = 0;
 
 			try
 			{
@@ -454,7 +454,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hSurface = transactions.Layer_Create(hSession, name, color, line_style, line_width, point_symbol, area_fill_style, area_transparency);
+						hLayer = transactions.Layer_Create(hSession, name, color, line_style, line_width, point_symbol, area_fill_style, area_transparency);
 					}
 				}
 			}
@@ -462,7 +462,7 @@ namespace PellaNex
 			{
 			}
 
-			return hSurface;
+			return hLayer;
 		}
 
 		public static long Surface_Create(int hSession, string name, string layer_name)
@@ -576,7 +576,7 @@ namespace PellaNex
 
         public static long PolyFaceMesh_AddTriangle(Int32 hSession, long mesh_id, Int16 v0, Int16 v1, Int16 v2, Int16 v3) 
         {
-            long hWedge = 0;
+            long hTriangle = 0;
 
             try
             {
@@ -590,7 +590,7 @@ namespace PellaNex
                     {
                         ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-                        hWedge = transactions.PolyFaceMesh_AddTriangle(hSession, mesh_id, v0, v1, v2, v3);
+                        hTriangle = transactions.PolyFaceMesh_AddTriangle(hSession, mesh_id, v0, v1, v2, v3);
                     }
                 }
             }
@@ -599,12 +599,12 @@ namespace PellaNex
                 Trace.Message("PolyFaceMesh_AddTriangle failed: " + e.Message);
             }
 
-            return hWedge;
+            return hTriangle;
         }
 
 		public static long Alignment_Create(Int32 hSession, string name, string layer_name)
 		{
-			long hALIGN = 0;
+			long hAlignment = 0;
 
 			try
 			{
@@ -618,7 +618,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hALIGN = transactions.Alignment_Create(hSession, name, layer_name);
+						hAlignment = transactions.Alignment_Create(hSession, name, layer_name);
 					}
 				}
 			}
@@ -627,12 +627,12 @@ namespace PellaNex
 				Trace.Message("Alignment_Create failed: " + exception.Message + "; name = " + name);
 			}
 
-			return hALIGN;
+			return hAlignment;
 		}
 
 		public static long Corridor_Create(Int32 hSession, string name, string layer_name)
 		{
-			long hALIGN = 0;
+			long hCorridor = 0;
 
 			try
 			{
@@ -646,7 +646,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hALIGN = transactions.Corridor_Create(hSession, name, layer_name);
+						hCorridor = transactions.Corridor_Create(hSession, name, layer_name);
 					}
 				}
 			}
@@ -655,7 +655,7 @@ namespace PellaNex
 				Trace.Message("Corridor_Create failed: " + exception.Message + "; name = " + name);
 			}
 
-			return hALIGN;
+			return hCorridor;
 		}
 
 		public static long TopsurvPointBlock_Create(Int32 hSession, string name, string layer_name, double n, double e, double h)
@@ -735,7 +735,7 @@ namespace PellaNex
 
 		public static long Attributes_CreateAttributeDefinition(Int32 hSession, long hBlock, string attr_name, string tag_name, string attr_value, double n, double e, double h, string layer_name, Int32 nAttr, bool bVisible)
 		{
-			long hAttributeReference = 0;
+			long hAttributeDefinition = 0;
 
 			try
 			{
@@ -747,7 +747,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hAttributeReference = transactions.Attributes_CreateAttributeDefinition(hSession, hBlock, attr_name, tag_name, attr_value, n, e, h, layer_name, nAttr, bVisible);
+						hAttributeDefinition = transactions.Attributes_CreateAttributeDefinition(hSession, hBlock, attr_name, tag_name, attr_value, n, e, h, layer_name, nAttr, bVisible);
 					}
 				}
 			}
@@ -756,7 +756,7 @@ namespace PellaNex
 				Trace.Message("Attributes_CreateAttributeDefinition failed: " + exception.Message);
 			}
 
-			return hAttributeReference;
+			return hAttributeDefinition;
 		}
 
 		public static long Attributes_CreateAttribute(Int32 hSession, long hBlockReference, long hAttributeDefinition, string attr_tag, string attr_value, double n, double e, double h)
@@ -1014,7 +1014,7 @@ namespace PellaNex
 
 		public static long Utility_GetBlockIdFromBlockReference(Int32 hSession, long hBlockReference)
 		{
-			long hBlockReferenceExploded = 0;
+			long hBlock = 0;
 
 			try
 			{
@@ -1026,7 +1026,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						hBlockReferenceExploded = transactions.Utility_GetBlockIdFromBlockReference(hSession, hBlockReference);
+						hBlock = transactions.Utility_GetBlockIdFromBlockReference(hSession, hBlockReference);
 					}
 				}
 			}
@@ -1035,7 +1035,7 @@ namespace PellaNex
 				Trace.Message("Utility_GetBlockIdFromBlockReference failed: " + exception.Message);
 			}
 
-			return hBlockReferenceExploded;
+			return hBlock;
 		}
 		
 		public static void Utility_Regen(Int32 hSession)
