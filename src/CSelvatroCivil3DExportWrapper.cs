@@ -538,9 +538,9 @@ namespace PellaNex
                     }
                 }
             }
-            catch (Exception e) 
+            catch (Exception exception) 
             {
-                Trace.Message("PolyFaceMesh_Create failed: " + e.Message);
+                Trace.Message("PolyFaceMesh_Create failed: " + exception.Message);
             }
 
             return hPolyFaceMesh;
@@ -594,9 +594,9 @@ namespace PellaNex
                     }
                 }
             }
-            catch (Exception e) 
+            catch (Exception exception) 
             {
-                Trace.Message("PolyFaceMesh_AddTriangle failed: " + e.Message);
+                Trace.Message("PolyFaceMesh_AddTriangle failed: " + exception.Message);
             }
 
             return hTriangle;
