@@ -1077,7 +1077,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						return (int)transactions.Utility_GetByCodeFlag32();
+						return transactions.Utility_GetByCodeFlag32();
 					}
 				}
 			}
@@ -1105,9 +1105,7 @@ namespace PellaNex
 					{
 						ISelvatroToCivil3DImportExportPlugin transactions = (ISelvatroToCivil3DImportExportPlugin)comObject;
 
-						Type type_info = transactions.GetType();
-
-						return type_info.InvokeMember(method_name, System.Reflection.BindingFlags.InvokeMethod, null,
+						return transactions.GetType().InvokeMember(method_name, System.Reflection.BindingFlags.InvokeMethod, null,
 							transactions, args);
 					}
 				}
